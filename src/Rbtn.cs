@@ -1,0 +1,44 @@
+using UnityEngine;
+
+/// <summary>
+/// Fire button. Pressing it starts shooting, and the hover callback clears the shoot flag.
+/// </summary>
+public class Rbtn : MonoBehaviour {
+    public GameObject m_Player;
+    SNPlayer m_my;
+
+	// Use this for initialization
+	void Start () {
+        if(m_Player)
+        m_my = m_Player.GetComponent<SNPlayer>();
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+
+
+
+
+	}
+    public void OnMouseDown()
+    {
+        if (m_my)
+        {
+            m_my.m_bShoot = true;
+            m_my.OnShootAniChange();
+        }
+    }
+    /// <summary>
+    /// Unity calls OnMouseOver every frame the pointer stays over the collider, so the flag set by
+    /// OnMouseDown lasts at most one frame.
+    /// </summary>
+    public void OnMouseOver()
+    {
+        if (m_my)
+        {
+            m_my.m_bShoot = false;
+        }
+       
+    }
+}
