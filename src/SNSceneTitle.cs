@@ -16,8 +16,7 @@ public class SNSceneTitle : SNSceneBase {
 	private const string FACEBOOK_URL="http://www.facebook.com/dialog/feed";
 	private const string TWITTER_ADDRESS="http://twitter.com/intent/tweet";
 	/// <summary>
-	/// Twitter share endpoint that already ends in "?url=", which is the one the Twitter button
-	/// uses.
+	/// Twitter share endpoint that already ends in "?url=".
 	/// </summary>
 	private const string TWITTER_ADDRESS1="http://twitter.com/share?url=";
 
@@ -34,6 +33,8 @@ public class SNSceneTitle : SNSceneBase {
 		Screen.SetResolution(800, 480, true);
 		// 광고 초기화
 		Singleton<SNGp>.GetInstance.InitializeGPGS();
+		Singleton<SNGp>.GetInstance.onLoginSuccess = _onGPGSLoginSuccess;
+		Singleton<SNGp>.GetInstance.onLoginFailure = _onGPGSLoginFailure;
 		Advertisement.Initialize("YOUR_UNITY_ADS_GAME_ID");
 		// An already authenticated session skips the login prompt and shows the start button
 		// straight away.
@@ -138,8 +139,7 @@ public class SNSceneTitle : SNSceneBase {
 	public void OnBtnClickTwiter()
 	{
 		Debug.Log ("twiter btn click");
-		// The address already holds "?url=", so this adds a second "?" to the same query.
-		Application.OpenURL (TWITTER_ADDRESS1 + "?text=" + WWW.EscapeURL ("test test") +
+		Application.OpenURL (TWITTER_ADDRESS + "?text=" + WWW.EscapeURL ("test test") +
 			"&amp;lang=" + WWW.EscapeURL ("kor"));
 	}
 	#endregion
@@ -151,7 +151,8 @@ public class SNSceneTitle : SNSceneBase {
 	/// <param name="jsonString">Json string.</param>
 	private void _onGPGSLoginSuccess(string jsonString)
 	{
-
+		ChangeLogin();
+		SettingUser();
 	}
 
 	/// <summary>
