@@ -6,8 +6,7 @@ public class CameraFacingBillboard : MonoBehaviour
 
 	void Update()
 	{
-		// Only checks whether m_Camera is set, but always faces Camera.main.
 		if(m_Camera != null)
-		transform.LookAt(Camera.main.transform);
+		transform.LookAt(m_Camera.transform);
 	}
 }

@@ -12,6 +12,7 @@ public class Lbtn : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
         Origin = this.transform.position;
+        m_TempPos = Origin;
         bInput = false;
 	}
 	
@@ -28,9 +29,7 @@ public class Lbtn : MonoBehaviour {
                 {
                     if (touch.position.x < 540)
                     {
-                        // Uses the mouse position rather than touch.position, and on a device
-                        // Unity maps this to the primary touch.
-                        m_BtnPos = Input.mousePosition;
+                        m_BtnPos = touch.position;
                     }
                 }
                 bInput = true;

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Fire button. Pressing it starts shooting, and the hover callback clears the shoot flag.
+/// Fire button. Pressing it starts shooting, and letting it go clears the shoot flag.
 /// </summary>
 public class Rbtn : MonoBehaviour {
     public GameObject m_Player;
@@ -29,11 +29,7 @@ public class Rbtn : MonoBehaviour {
             m_my.OnShootAniChange();
         }
     }
-    /// <summary>
-    /// Unity calls OnMouseOver every frame the pointer stays over the collider, so the flag set by
-    /// OnMouseDown lasts at most one frame.
-    /// </summary>
-    public void OnMouseOver()
+    public void OnMouseUp()
     {
         if (m_my)
         {

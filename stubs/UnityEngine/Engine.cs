@@ -189,9 +189,14 @@ namespace UnityEngine
 			}
 			catch (TargetInvocationException e)
 			{
-				Print("Exception in " + c.GetType().Name + "." + name + ": " + e.InnerException);
+				Print("Exception in " + c.GetType().Name + "." + name + ": " + Describe(e.InnerException));
 			}
 			return true;
+		}
+
+		static string Describe(Exception e)
+		{
+			return e.GetType().Name + ": " + e.Message + " " + e.StackTrace?.Split('\n')[0].Trim();
 		}
 
 		internal static void StartCoroutine(MonoBehaviour owner, IEnumerator routine)
@@ -208,7 +213,7 @@ namespace UnityEngine
 			}
 			catch (Exception e)
 			{
-				Print("Exception in coroutine of " + c.m_Owner.GetType().Name + ": " + e);
+				Print("Exception in coroutine of " + c.m_Owner.GetType().Name + ": " + Describe(e));
 				return false;
 			}
 			c.m_Frame = s_Frame;
