@@ -51,8 +51,6 @@ namespace UnityEngine
 			Engine.AwakeTree(copy);
 			return original is GameObject ? copy : (Object)map[original];
 		}
-
-		public override string ToString() { return name; }
 	}
 
 	public sealed class GameObject : Object
