@@ -68,7 +68,6 @@ namespace UnityEngine
 			AddComponent<Transform>();
 		}
 
-		internal override bool IsAlive { get { return !m_Destroyed; } }
 		public GameObject gameObject { get { return this; } }
 		public Transform transform { get { return (Transform)m_Components[0]; } }
 		public bool activeSelf { get { return m_Active; } }

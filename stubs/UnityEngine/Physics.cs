@@ -135,12 +135,13 @@ namespace UnityEngine
 				if (agent != null && agent.enabled && agent.m_HasDestination) agent.Walk(dt);
 			}
 			Collider[] all = Colliders();
+			Rigidbody[] bodies = all.Select(c => c.GetComponentInParent<Rigidbody>()).ToArray();
 			var touching = new HashSet<(Collider, Collider)>();
 			for (int i = 0; i < all.Length; i++)
 				for (int j = i + 1; j < all.Length; j++)
 				{
 					Collider a = all[i], b = all[j];
-					Rigidbody ra = a.GetComponentInParent<Rigidbody>(), rb = b.GetComponentInParent<Rigidbody>();
+					Rigidbody ra = bodies[i], rb = bodies[j];
 					if ((a.isTrigger || b.isTrigger) && (ra != null || rb != null) && ra != rb && a.gameObject != b.gameObject && a.Touches(b))
 						touching.Add((a, b));
 				}
