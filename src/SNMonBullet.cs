@@ -95,7 +95,7 @@ public class SNMonBullet : MonoBehaviour
 
                     if (TargetSfx != null)
                     {
-                        StartCoroutine(Soundfx(TargetSfx));
+                        targetRigidbody.GetComponent<AudioSource>().PlayOneShot(TargetSfx, 0.9f);
                         SNLog.Log(string.Format("Hit sound Soa!!!"));
                     }
                 }
@@ -118,7 +118,7 @@ public class SNMonBullet : MonoBehaviour
                             if (TargetSfx != null) m_playsound = true;
                             SNGroundEff m_groundEffect = floorRigidbody.GetComponent<SNGroundEff>();
                             //set effect
-                            Quaternion targetRotation = Quaternion.Euler(m_player.transform.rotation.x, m_player.transform.rotation.y, m_player.transform.rotation.z);
+                            Quaternion targetRotation = m_player.transform.rotation;
                             m_groundEffect.CreateEffect(gameObject.transform.position, m_player.transform.position, targetRotation, m_EffectNo);
                             Object.Destroy(gameObject);
                         }

@@ -128,8 +128,8 @@ public class SNPlayer : MonoBehaviour
         {
             //dead animation change 
             m_player_state.Play("SOA_Dead");
-            m_player_state.bodyRotation = new Quaternion(0, 0, 0, 0);
-            m_player_state.rootRotation = new Quaternion(0, 0, 0, 0);
+            m_player_state.bodyRotation = Quaternion.identity;
+            m_player_state.rootRotation = Quaternion.identity;
 
             //if dead , idle ring stop
             m_soa_ring.Play("stop");
@@ -286,8 +286,8 @@ public class SNPlayer : MonoBehaviour
     {
         yield return null;
         m_player_state.Play("SOA_Dead");
-        m_player_state.bodyRotation = new Quaternion(0, 0, 0, 0);
-        m_player_state.rootRotation = new Quaternion(0, 0, 0, 0);
+        m_player_state.bodyRotation = Quaternion.identity;
+        m_player_state.rootRotation = Quaternion.identity;
         m_soa_ring.Play("stop");
         yield return new WaitForSeconds(0.1f);
         m_player_state.Play("Idle");
@@ -300,8 +300,8 @@ public class SNPlayer : MonoBehaviour
     {
         yield return new WaitForSeconds(delay);
         m_player_state.Play("SOA_Dead");
-        m_player_state.bodyRotation = new Quaternion(0, 0, 0, 0);
-        m_player_state.rootRotation = new Quaternion(0, 0, 0, 0);
+        m_player_state.bodyRotation = Quaternion.identity;
+        m_player_state.rootRotation = Quaternion.identity;
         m_soa_ring.Play("stop");
         yield return new WaitForSeconds(0.1f);
         m_player_state.Play("Idle");
@@ -389,8 +389,8 @@ public class SNPlayer : MonoBehaviour
         {
             //dead animation change 
             m_player_state.Play("SOA_Dead");
-            m_player_state.bodyRotation = new Quaternion(0, 0, 0, 0);
-            m_player_state.rootRotation = new Quaternion(0, 0, 0, 0);
+            m_player_state.bodyRotation = Quaternion.identity;
+            m_player_state.rootRotation = Quaternion.identity;
             m_soa_ring.Play("stop");
             m_bDead = true;
         }
@@ -429,6 +429,7 @@ public class SNPlayer : MonoBehaviour
             //idle ring start
             m_soa_ring.Play("idle");
             m_bDead = false;
+            Damage_flag = false;
         }
     }
 

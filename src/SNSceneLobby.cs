@@ -427,19 +427,19 @@ public class SNSceneLobby : SNSceneBase {
         if (m_eState != GAME_STATE.GAME_PLAY)
             return;
 
-        if (m_TogglePause.isOn)
+        if (!m_TogglePause.isOn)
         {
             Time.timeScale = 1;
             m_UiCanvas[(int)UI_CANVAS.UI_PAUSE_OFF].SetActive(true);
             m_UiCanvas[(int)UI_CANVAS.UI_PAUSE_ON].SetActive(false);
-            m_TogglePause.isOn = false;
+            m_TogglePause.isOn = true;
         }
         else
         {
             Time.timeScale = 0;
             m_UiCanvas[(int)UI_CANVAS.UI_PAUSE_OFF].SetActive(false);
             m_UiCanvas[(int)UI_CANVAS.UI_PAUSE_ON].SetActive(true);
-            m_TogglePause.isOn = true;
+            m_TogglePause.isOn = false;
         }
     }
 

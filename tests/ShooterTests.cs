@@ -101,6 +101,8 @@ public class ShooterTests
 		Vector3 knob = GameObject.Find("Lever").transform.position;
 		Assert.Equal(104.8f, knob.x, 3);
 		Assert.Equal(81.4f, knob.y, 3);
+		Game.Run("touch ended 130 140");
+		Assert.Equal(new Vector3(100, 75, 0).ToString(), GameObject.Find("Lever").transform.position.ToString());
 	}
 
 	[Fact]
@@ -148,6 +150,7 @@ public class ShooterTests
 		Game.Run("wait 1");
 		Assert.Null(GameObject.Find("MonBullet(Clone)"));
 		Assert.True(Game.Get<ParticleSystem>("GroundEffect0").isPlaying);
+		Assert.Equal(1f, Vector3.Dot(witch.transform.forward, Game.Get<ParticleSystem>("GroundEffect0").transform.forward), 2);
 	}
 
 	[Fact]
@@ -179,11 +182,14 @@ public class ShooterTests
 		Assert.False(far.GetComponent<SNEnemy>().isDead());
 		Assert.False(Game.Printed("[ad "));
 
-		hero.PlayerValue.m_HP = 0;
+		Game.Run("wait 0.5");
+		hero.TakeDemage(100, Vector3.zero, 11);
 		Game.Run("wait 0.04", "click OnClickViewAd", "wait 0.04");
 		Assert.True(Game.Printed("[ad rewardedVideo shown]"));
 		Assert.Equal("Replay", Ui);
 		Assert.False(hero.isDead());
+		Game.Run("touch began 100 100", "touch moved 200 100");
+		Assert.Equal("Move", Game.Get<Animator>("SOA").state);
 
 		Score.score = 70;
 		hero.PlayerValue.m_HP = 0;
