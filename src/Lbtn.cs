@@ -6,6 +6,7 @@ using UnityEngine;
 public class Lbtn : MonoBehaviour {
 	private Vector3 Origin;
 	private bool bInput;
+	private int m_FingerId;
 	private Vector3 m_BtnPos;
 	Vector3 m_CurrentPos ;
     Vector3 m_TempPos;
@@ -23,21 +24,25 @@ public class Lbtn : MonoBehaviour {
             if (touch.phase == TouchPhase.Began)
             {
 
-                // Only the first touch to begin records an anchor, so a second finger does not
-                // move the joystick's reference point.
+                // Only the first touch to begin left of x=540 records an anchor, so a second finger
+                // does not move the joystick's reference point.
                 if (!bInput)
                 {
                     if (touch.position.x < 540)
                     {
                         m_BtnPos = touch.position;
+                        m_FingerId = touch.fingerId;
+                        bInput = true;
                     }
                 }
-                bInput = true;
             }
             else if (touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled)
             {
-                // On release the knob goes back to where it was at Start.
+                // On release of the anchoring finger the knob goes back to where it was at Start.
+                if (touch.fingerId != m_FingerId)
+                    continue;
                 m_TempPos = Origin;
+                transform.position = Origin;
                 bInput = false;
             }
             else if (touch.phase == TouchPhase.Moved || touch.phase == TouchPhase.Stationary)

@@ -22,6 +22,7 @@ namespace UnityEngine
 	{
 		public TouchPhase phase;
 		public Vector2 position;
+		public int fingerId;
 	}
 
 	/// <summary>Input fed by the host: at most one finger, and keys that go down for one frame.</summary>
