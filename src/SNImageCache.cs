@@ -3,8 +3,8 @@ using System.Collections;
 using System.Collections.Generic;
 
 /// <summary>
-/// Caches textures by key; a key once added keeps its first value, since add_image skips keys
-/// already present.
+/// Caches textures by key; a key once given a texture keeps it, since add_image skips keys
+/// that already hold one.
 /// </summary>
 public class SNImageCache : MonoBehaviour {
     Dictionary <string, Texture2D> imageCache = new Dictionary<string, Texture2D>();
@@ -31,8 +31,8 @@ public class SNImageCache : MonoBehaviour {
 
     public void add_image(string name, Texture2D texture){
         Texture2D findTexture = null;
-        if(!imageCache.TryGetValue(name, out findTexture)){
-            imageCache.Add(name, texture);
+        if(!imageCache.TryGetValue(name, out findTexture) || findTexture == null){
+            imageCache[name] = texture;
         }
     }
 
@@ -51,6 +51,8 @@ public class SNImageCache : MonoBehaviour {
         // download.
         currently_downloading--;
         // Stored under the url, so get_image finds it only by that same url.
-        add_image(url, www.texture);
+        if(string.IsNullOrEmpty(www.error)){
+            add_image(url, www.texture);
+        }
     }
 }

@@ -49,7 +49,7 @@ public class SNResources {
 
     public static UnityEngine.Object Load(string path, System.Type type) {
         string objPath = _dataPath + path;
-        return LoadResource<UnityEngine.Object>(path, objPath);
+        return LoadResource<UnityEngine.Object>(path, objPath, type);
     }
 
     /// <summary>
@@ -57,10 +57,10 @@ public class SNResources {
     /// returns null when the asset is missing or of another type. A miss is only logged, so callers
     /// must handle null.
     /// </summary>
-    private static T LoadResource<T>(string path, string extPath) where T : UnityEngine.Object {
+    private static T LoadResource<T>(string path, string extPath, System.Type type = null) where T : UnityEngine.Object {
         T asset = null;
         if (null == asset) {
-            asset = Resources.Load(path, typeof(T)) as T;
+            asset = Resources.Load(path, type ?? typeof(T)) as T;
             if (null == asset) {
                 Debug.Log("Can't Find Asset : " + path);
             }

@@ -114,9 +114,12 @@ public class StartTests
 		System.IO.File.WriteAllBytes(file, new byte[] { 1, 2, 3 });
 		string url = new System.Uri(file).AbsoluteUri;
 		images.download_image(null, url);
+		Assert.Null(images.get_image(url));
+		images.download_image(null, url + ".missing");
 		Application.LoadLevel("SOA_Splash");
 		Game.Run("wait 0.02");
 		Assert.NotNull(images.get_image(url));
+		Assert.Null(images.get_image(url + ".missing"));
 		Assert.Same(manager, SNGameManager.Instance);
 	}
 }
