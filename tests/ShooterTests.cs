@@ -102,7 +102,9 @@ public class ShooterTests
 		Assert.Equal(104.8f, knob.x, 3);
 		Assert.Equal(81.4f, knob.y, 3);
 		Game.Run("touch ended 130 140");
-		Assert.Equal(new Vector3(100, 75, 0).ToString(), GameObject.Find("Lever").transform.position.ToString());
+		knob = GameObject.Find("Lever").transform.position;
+		Assert.Equal(100f, knob.x, 3);
+		Assert.Equal(75f, knob.y, 3);
 	}
 
 	[Fact]
