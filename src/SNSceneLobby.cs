@@ -89,8 +89,8 @@ public class SNSceneLobby : SNSceneBase {
 		m_Emgr = GetComponent<SNEnemyManager> ();		
 		m_eState = GAME_STATE.GAME_START;
 
-        // Canvas slot 0 (CANVAS_LOBBY) must carry the SNBannerLife component.
-        m_bannerlife = m_UiCanvas[0].GetComponent<SNBannerLife>();
+        // The lobby canvas must carry the SNBannerLife component.
+        m_bannerlife = m_UiCanvas[(int)UI_CANVAS.CANVAS_LOBBY].GetComponent<SNBannerLife>();
         m_waveNum = m_UiCanvas[(int)UI_CANVAS.UI_WAVE].GetComponent<SNWaveNum>();
         m_Heart = PlayerPrefs.GetInt("heart", 0);
         m_bannerlife.UpdateNumber();
@@ -264,10 +264,10 @@ public class SNSceneLobby : SNSceneBase {
 	/// </summary>
 	void MoveImg()
 	{
-		GameObject UIImg1 = m_UiImg[0];
-		GameObject UIImg2 = m_UiImg[1];
-		GameObject UIImg3 = m_UiImg[2];
-		GameObject UIImg4 = m_UiImg[3];
+		GameObject UIImg1 = m_UiImg[(int)UI_LIST.BTN_START];
+		GameObject UIImg2 = m_UiImg[(int)UI_LIST.BTN_TROPHY];
+		GameObject UIImg3 = m_UiImg[(int)UI_LIST.IMG_BOTTED];
+		GameObject UIImg4 = m_UiImg[(int)UI_LIST.IMG_BANNER];
 		
 		RectTransform rTrans1 = UIImg1.GetComponent<RectTransform>();
 		Transform trans1 = UIImg1.transform;
