@@ -18,8 +18,8 @@ public class SNMonBullet : MonoBehaviour
     public AudioClip TargetSfx;
     AudioSource bulletAudio;
 
-    //player
-    private GameObject m_player;
+    //the monster that fired it
+    private GameObject m_shooter;
     bool m_playsound;
 
 
@@ -40,10 +40,10 @@ public class SNMonBullet : MonoBehaviour
         m_playsound = false;
     }
 
-    //set player
+    //set the monster that fired it
     public void SetDirection(GameObject obj)
     {
-        m_player = obj;
+        m_shooter = obj;
     }
 
 
@@ -81,7 +81,7 @@ public class SNMonBullet : MonoBehaviour
         for (int i = 0; i < cols.Length; i++)
         {
             Rigidbody targetRigidbody = cols[i].GetComponent<Rigidbody>();
-            MeshCollider floorRigidbody = cols[i].GetComponent<MeshCollider>();
+            MeshCollider floorCollider = cols[i].GetComponent<MeshCollider>();
 
             if (targetRigidbody)
             {
@@ -96,7 +96,7 @@ public class SNMonBullet : MonoBehaviour
                     if (TargetSfx != null)
                     {
                         targetRigidbody.GetComponent<AudioSource>().PlayOneShot(TargetSfx, 0.9f);
-                        SNLog.Log(string.Format("Hit sound Soa!!!"));
+                        SNLog.Log("Hit sound Soa!!!");
                     }
                 }
 
@@ -104,7 +104,7 @@ public class SNMonBullet : MonoBehaviour
                 return;
             }
             //Effect ->groundEffect 
-            else if (floorRigidbody)
+            else if (floorCollider)
             {
                 // Ground effects appear only for falling bullets at a local height of 0.4 or less.
                 // A bullet hitting the floor above that height, or flying straight, passes without
@@ -113,13 +113,13 @@ public class SNMonBullet : MonoBehaviour
                 {
                     if (gameObject.transform.localPosition.y <= 0.4f)
                     {
-                        if (string.Equals(floorRigidbody.name, "floor"))
+                        if (string.Equals(floorCollider.name, "floor"))
                         {
                             if (TargetSfx != null) m_playsound = true;
-                            SNGroundEff m_groundEffect = floorRigidbody.GetComponent<SNGroundEff>();
+                            SNGroundEff groundEffect = floorCollider.GetComponent<SNGroundEff>();
                             //set effect
-                            Quaternion targetRotation = m_player.transform.rotation;
-                            m_groundEffect.CreateEffect(gameObject.transform.position, m_player.transform.position, targetRotation, m_EffectNo);
+                            Quaternion targetRotation = m_shooter.transform.rotation;
+                            groundEffect.CreateEffect(gameObject.transform.position, m_shooter.transform.position, targetRotation, m_EffectNo);
                             Object.Destroy(gameObject);
                         }
                     }
