@@ -105,8 +105,7 @@ public class SNGameManager : MonoBehaviour
     public GameObject Load_prefabs(string name)
     {
         // Throws if Init has not yet found an SNprefabCashe on this object.
-        GameObject obj = prefabs.get_prefab(name);
-        return obj;
+        return prefabs.get_prefab(name);
     }
 
     public SNImageCache get_image_cache()

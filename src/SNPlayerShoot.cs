@@ -68,7 +68,7 @@ public class SNPlayerShoot : MonoBehaviour
 	IEnumerator Shoot ()
 	{
 		timer = 0f;
-		UnityEngine.Quaternion turnRotation = UnityEngine.Quaternion.Euler(90f, 90f, 0f);
+		Quaternion turnRotation = Quaternion.Euler(90f, 90f, 0f);
 		Rigidbody shellInstance = Instantiate (m_bullet, transform.position, transform.rotation * turnRotation) as Rigidbody;
 		// The bullet is only visual; damage comes from the raycast below, which hits instantly
 		// regardless of where the bullet travels.

@@ -30,13 +30,11 @@ public class SNSceneBase : MonoBehaviour {
 	}
 
 	protected GameObject show_message_box(string message) {	
-		string language = message.ToString();
-		return show_message_box_inner(language, null, null, null);
+		return show_message_box_inner(message, null, null, null);
 	}
 
 	protected GameObject show_message_box(string message, messagebox_func on_close, messagebox_func on_yes, messagebox_func on_no) {
-		string language = message.ToString();
-		return show_message_box_inner(language, on_close, on_yes, on_no);
+		return show_message_box_inner(message, on_close, on_yes, on_no);
 	}
 
 	/// <summary>
