@@ -9,7 +9,7 @@ public class DataTests
 	public DataTests() { Engine.Reset(); }
 
 	[Fact]
-	public void J1_TablesLoadByPositionAndTemplateId()
+	public void TablesLoadByPositionAndTemplateId()
 	{
 		SNTableManager tables = SNTableManager.Instance;
 		Assert.Same(tables, SNTableManager.Instance);
@@ -39,7 +39,7 @@ public class DataTests
 	}
 
 	[Fact]
-	public void J20_ResourcesLoadOrLogAMiss()
+	public void ResourcesLoadOrLogAMiss()
 	{
 		TextAsset table = SNResources.LoadTextBytes("Tables/TemplateMonsterTable");
 		Assert.Equal(2, System.BitConverter.ToInt32(table.bytes, 0));

@@ -18,7 +18,7 @@ public class ShooterTests
 	}
 
 	[Fact]
-	public void J5_EscapeInTheLobbyGoesToTheTitleAndInPlayPauses()
+	public void EscapeInTheLobbyGoesToTheTitleAndInPlayPauses()
 	{
 		Game.Lobby();
 		Game.Run("key escape");
@@ -34,7 +34,7 @@ public class ShooterTests
 	}
 
 	[Fact]
-	public void J6_LobbyStartSlidesTheImagesAndSwapsCamerasAndCanvases()
+	public void LobbyStartSlidesTheImagesAndSwapsCamerasAndCanvases()
 	{
 		Game.Lobby();
 		Assert.True(Game.Active("LobbyCamera"));
@@ -49,7 +49,7 @@ public class ShooterTests
 	}
 
 	[Fact]
-	public void J7_WavesSpawnFromTheTableAndScoresMoveThroughTheStages()
+	public void WavesSpawnFromTheTableAndScoresMoveThroughTheStages()
 	{
 		Game.Play();
 		Assert.True(Game.Active("HUD"));
@@ -76,7 +76,7 @@ public class ShooterTests
 	}
 
 	[Fact]
-	public void J8_TheHeroWalksTowardTheDragOnTheLeftOnly()
+	public void TheHeroWalksTowardTheDragOnTheLeftOnly()
 	{
 		Game.Play();
 		Game.Run("touch began 100 100", "touch moved 200 100");
@@ -94,7 +94,7 @@ public class ShooterTests
 	}
 
 	[Fact]
-	public void J9_TheLeverKnobStandsEightUnitsTowardTheDrag()
+	public void TheLeverKnobStandsEightUnitsTowardTheDrag()
 	{
 		Game.Play();
 		Game.Run("touch began 100 100", "touch moved 130 140", "wait 0.2");
@@ -108,7 +108,7 @@ public class ShooterTests
 	}
 
 	[Fact]
-	public void J10_HoldingFireKillsTheMonsterInRangeAndReleaseStops()
+	public void HoldingFireKillsTheMonsterInRangeAndReleaseStops()
 	{
 		Game.Play();
 		GameObject zombie = RunUntilEnemy("Zombie(Clone)", 6);
@@ -130,7 +130,7 @@ public class ShooterTests
 	}
 
 	[Fact]
-	public void J11_MonstersHurtTheHeroInMeleeAndBySkill()
+	public void MonstersHurtTheHeroInMeleeAndBySkill()
 	{
 		Game.Play();
 		Score.score = 50;
@@ -156,7 +156,7 @@ public class ShooterTests
 	}
 
 	[Fact]
-	public void J12_ZeroHpOffersAHeartThenAnAdThenEndsTheGame()
+	public void ZeroHpOffersAHeartThenAnAdThenEndsTheGame()
 	{
 		Game.Lobby();
 		PlayerPrefs.SetInt("heart", 1);
@@ -201,7 +201,7 @@ public class ShooterTests
 	}
 
 	[Fact]
-	public void J12_CancelOnTheContinuePromptEndsTheGame()
+	public void CancelOnTheContinuePromptEndsTheGame()
 	{
 		Game.Play();
 		Game.Hero.PlayerValue.m_HP = 0;
@@ -213,7 +213,7 @@ public class ShooterTests
 	}
 
 	[Fact]
-	public void J13_PauseStopsTimeAndBackToTitleRunsItAgain()
+	public void PauseStopsTimeAndBackToTitleRunsItAgain()
 	{
 		Game.Play();
 		Game.Run("toggle");
@@ -234,7 +234,7 @@ public class ShooterTests
 	}
 
 	[Fact]
-	public void J14_BannersAndAdsGiveHeartsUpToTwoAndSaveThem()
+	public void BannersAndAdsGiveHeartsUpToTwoAndSaveThem()
 	{
 		Game.Lobby();
 		Game.Run("click OnSNbannerClick");
@@ -252,7 +252,7 @@ public class ShooterTests
 	}
 
 	[Fact]
-	public void J15_RankingShowsTheBestScoreReported()
+	public void RankingShowsTheBestScoreReported()
 	{
 		Game.Play();
 		Score.score = 120;
@@ -261,7 +261,7 @@ public class ShooterTests
 	}
 
 	[Fact]
-	public void J16_AnimationEventsReachTheHpAndTheWaveDigits()
+	public void AnimationEventsReachTheHpAndTheWaveDigits()
 	{
 		Game.Play();
 		Game.Run("click On_ViewWave");
@@ -277,7 +277,7 @@ public class ShooterTests
 	}
 
 	[Fact]
-	public void J17_TheGameCameraEasesAfterTheHeroAndTheRingFacesIt()
+	public void TheGameCameraEasesAfterTheHeroAndTheRingFacesIt()
 	{
 		Game.Play();
 		Transform camera = GameObject.Find("GameCamera").transform;

@@ -6,7 +6,7 @@ using Xunit;
 public class StartTests
 {
 	[Fact]
-	public void J2_SplashLoadsTheTitleOnlyOnceFadedIn()
+	public void SplashLoadsTheTitleOnlyOnceFadedIn()
 	{
 		Game.Start("SOA_Splash");
 		Image background = Game.Get<SNSceneSplash>("Splash").background;
@@ -20,7 +20,7 @@ public class StartTests
 	}
 
 	[Fact]
-	public void J3_FirstTapSignsInThenStartLoadsTheGameHalfASecondLater()
+	public void FirstTapSignsInThenStartLoadsTheGameHalfASecondLater()
 	{
 		Game.Start("SOA_Title");
 		Game.Run("wait 0.02");
@@ -46,7 +46,7 @@ public class StartTests
 	}
 
 	[Fact]
-	public void J3_AFailedLoginKeepsThePrompt()
+	public void AFailedLoginKeepsThePrompt()
 	{
 		Game.Start("SOA_Title");
 		Game.Run("wait 0.02");
@@ -56,7 +56,7 @@ public class StartTests
 	}
 
 	[Fact]
-	public void J4_ShareAddressesAreFormEncodedWithOneQuery()
+	public void ShareAddressesAreFormEncodedWithOneQuery()
 	{
 		Game.Start("SOA_Title");
 		Game.Run("wait 0.02", "click OnBtnClickFacebook", "click OnBtnClickTwiter");
@@ -69,7 +69,7 @@ public class StartTests
 	}
 
 	[Fact]
-	public void J5_EscapeOnTheTitleQuits()
+	public void EscapeOnTheTitleQuits()
 	{
 		Game.Start("SOA_Title");
 		Game.Run("wait 0.02");
@@ -79,7 +79,7 @@ public class StartTests
 	}
 
 	[Fact]
-	public void J18_DebugLogDrawsAtMost21LabelsKeptAcrossLoads()
+	public void DebugLogDrawsAtMost21LabelsKeptAcrossLoads()
 	{
 		Game.Start("SOA_Title");
 		for (int i = 1; i <= 25; i++) SNLog.DebugLog("line " + i);
@@ -93,7 +93,7 @@ public class StartTests
 	}
 
 	[Fact]
-	public void J19_GameManagerCachesPrefabsImagesAndDownloads()
+	public void GameManagerCachesPrefabsImagesAndDownloads()
 	{
 		Game.Start("SOA_Title");
 		SNGameManager manager = SNGameManager.Instance;
