@@ -28,9 +28,7 @@ namespace UnityEngine
 	/// <summary>Input fed by the host: at most one finger, and keys that go down for one frame.</summary>
 	public static class Input
 	{
-		static Vector3 s_Mouse;
 		public static Touch[] touches { get { return Engine.s_Finger.HasValue ? new[] { Engine.s_Finger.Value } : new Touch[0]; } }
-		public static Vector3 mousePosition { get { return Engine.s_Finger.HasValue ? s_Mouse = Engine.s_Finger.Value.position : s_Mouse; } }
 		public static bool GetKeyDown(KeyCode key) { return Engine.s_Keys.Contains(key); }
 	}
 
