@@ -21,7 +21,7 @@ namespace UnityEngine
 		internal static readonly List<Invoke> s_Invokes = new List<Invoke>();
 		static readonly List<KeyValuePair<Object, double>> s_Destroys = new List<KeyValuePair<Object, double>>();
 		static readonly Dictionary<string, Action> s_Scenes = new Dictionary<string, Action>();
-		static readonly Dictionary<string, MethodInfo> s_Methods = new Dictionary<string, MethodInfo>();
+		static readonly Dictionary<(Type, string, int), MethodInfo> s_Methods = new Dictionary<(Type, string, int), MethodInfo>();
 		internal static HashSet<(Collider, Collider)> s_Touching = new HashSet<(Collider, Collider)>();
 		internal static double s_Time;
 		internal static int s_Frame;
@@ -171,7 +171,7 @@ namespace UnityEngine
 
 		static MethodInfo Find(Type type, string name, int args)
 		{
-			string key = type.FullName + "." + name + "/" + args;
+			var key = (type, name, args);
 			if (s_Methods.TryGetValue(key, out MethodInfo found)) return found;
 			for (Type t = type; found == null && t != null && t != typeof(Object); t = t.BaseType)
 				found = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
